@@ -39,6 +39,16 @@ namespace lorsarix.Remote
         }
 
         /// <summary>
+        /// Listens on every local address at the given port
+        /// </summary>
+        public ConnectionListener(int port)
+        {
+            _Port = port;
+            _IP = IPAddress.Any;
+            _Connections = new ConnectionSocketCollection();
+        }
+
+        /// <summary>
         /// Closes the listening socket once. GC.SuppressFinalize stops the finalizer from running
         /// again after an explicit Dispose.
         /// </summary>

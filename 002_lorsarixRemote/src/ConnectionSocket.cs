@@ -31,6 +31,27 @@ namespace lorsarix.Remote
 
         public ConnectionSocket() : this(SocketType.Stream, System.Net.Sockets.ProtocolType.Tcp) { }
 
+        public ConnectionSocket(SocketType socketType, ProtocolType protocolType)
+        {
+            sockettype = socketType;
+            protocol = protocolType;
+            sid = Guid.NewGuid().ToString();
+            reconnectTime = 5000;
+        }
+
+        /// <summary>
+        /// Wraps a socket accepted by ConnectionListener and starts receiving on it.
+        /// </summary>
+        public ConnectionSocket(Socket acceptedSocket, string socketId) : this(acceptedSocket.SocketType, acceptedSocket.ProtocolType)
+        {
+            clientSocket = acceptedSocket;
+            sid = socketId;
+            lastIO = DateTime.Now;
+
+            StateObject so = new StateObject(clientSocket);
+            clientSocket.BeginReceive(so.Buffer, 0, so.BufferSize, SocketFlags.None, new AsyncCallback(ReceiveCallBack), so);
+        }
+
         #region Dispose
         public void Dispose()
         {
@@ -196,7 +217,7 @@ namespace lorsarix.Remote
             {
                 try
                 {
-                    StateDataObject so = new StateDataObject(this.clientSocket);
+                    StateObject so = new StateObject(this.clientSocket);
                     this.clientSocket.BeginSend(data, 0, data.Length, SocketFlags.None, new AsyncCallback(SendCallBack), so);
                 }
 
@@ -231,13 +252,13 @@ namespace lorsarix.Remote
         #region CallBack 
         private void ReceiveCallBack(IAsyncResult ar)
         {
-            StateDataObject so;
+            StateObject so;
             Socket workSocket;
             int read;
             try
             {
-                so = (StateDataObject)ar.AsyncState;
-                workSocket = so.GetWorkSocket();
+                so = (StateObject)ar.AsyncState;
+                workSocket = so.WorkSocket;
                 read = workSocket.EndReceive(ar);
             }
             catch (SocketException se)
@@ -253,7 +274,7 @@ namespace lorsarix.Remote
                 byte[] data = new byte[read];
                 // Only the bytes just read are copied out, because the shared buffer is refilled
                 // by the next receive.
-                Array.Copy(so.getBuffer(), data, read);
+                Array.Copy(so.Buffer, data, read);
 
                 if (OnDataReceived != null) OnDataReceived(this, new DataReceivedEventArgs(this, data));
                 
@@ -263,7 +284,7 @@ namespace lorsarix.Remote
 
                 // The next receive starts only after the handler returns, so chunks reach
                 // subscribers one at a time and in order.
-                workSocket.BeginReceive(so.getBuffer(), 0, so.getSize(), SocketFlags.None, new AsyncCallback(ReceiveCallBack), so);
+                workSocket.BeginReceive(so.Buffer, 0, so.BufferSize, SocketFlags.None, new AsyncCallback(ReceiveCallBack), so);
             }
 
             else
@@ -278,7 +299,7 @@ namespace lorsarix.Remote
             int bytesSentTotal;
             try
             {
-                bytesSentTotal = ((StateDataObject)ar.AsyncState).GetWorkSocket().EndSend(ar);
+                bytesSentTotal = ((StateObject)ar.AsyncState).WorkSocket.EndSend(ar);
             }
             catch (SocketException se)
             {
@@ -305,6 +326,8 @@ namespace lorsarix.Remote
             catch (SocketException se)
             {
                 if (OnError != null) OnError(this, new ErrorEventArgs(sid, se));
+                // The failed socket is dropped, so the retry's Connect builds a fresh one.
+                clientSocket = null;
                 // Every failed attempt schedules another one, so retries repeat every
                 // ReconnectTime until one succeeds.
                 this.InitReconnect();
@@ -315,8 +338,8 @@ namespace lorsarix.Remote
 
             this.Send(string.Empty);
 
-            StateDataObject so = new StateDataObject(clientSocket);
-            clientSocket.BeginReceive(so.getBuffer(), 0, so.getSize(), SocketFlags.None, new AsyncCallback(ReceiveCallBack), so);
+            StateObject so = new StateObject(clientSocket);
+            clientSocket.BeginReceive(so.Buffer, 0, so.BufferSize, SocketFlags.None, new AsyncCallback(ReceiveCallBack), so);
         }
         private void DisconnectCallBack(IAsyncResult ar)
         {

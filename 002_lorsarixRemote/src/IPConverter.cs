@@ -83,7 +83,7 @@ namespace lorsarix.Remote
         public static string IPNumberToString(long numericIP)
         {
             // Shifts and masks recover the four octets, inverting IPAddressToNumber.
-            return string.Format(CultureInfo.InvariantCulture, "", numericIP >> 24, (numericIP >> 16) & 255, (numericIP >> 8) & 255, numericIP & 255);
+            return string.Format(CultureInfo.InvariantCulture, "{0}.{1}.{2}.{3}", numericIP >> 24, (numericIP >> 16) & 255, (numericIP >> 8) & 255, numericIP & 255);
         }
 
         /// <summary>
@@ -94,15 +94,15 @@ namespace lorsarix.Remote
         /// <returns>IPV4 array</returns>
         public static string[] DomainRangeToArray(string nameDomain, string machineFilter)
         {
-            DirectorySearcher DirectorySearcher = new DirectorySearcher(new DirectoryEntry("" + nameDomain));
+            DirectorySearcher DirectorySearcher = new DirectorySearcher(new DirectoryEntry("LDAP://" + nameDomain));
             System.Collections.Generic.List<string> sList2 = new System.Collections.Generic.List<string>();
             bool IsValid = false;
 
-            DirectorySearcher.Filter = "";
+            DirectorySearcher.Filter = "(objectClass=computer)";
 
             foreach (SearchResult getMemberOf in DirectorySearcher.FindAll())
             {
-                string member = (string)getMemberOf.Properties[""][0];
+                string member = (string)getMemberOf.Properties["name"][0];
                 // machineFilter must not be null. A non-empty filter keeps only names matching one
                 // comma-separated entry, ignoring case; an empty filter keeps every result.
                 if (Convert.ToBoolean(machineFilter.Length))

@@ -31,7 +31,7 @@ namespace lorsarix.Remote
                 for (int i = 0; i < addressBytes.Length; i++)
                 {
                     byte b = addressBytes[i];
-                    sb.AppendFormat("", b);
+                    sb.AppendFormat("{0}.", b);
                 }
 
                 if (sb.Length > 1)

@@ -16,6 +16,9 @@ namespace Bootstrap
 			// later runs from overwriting current values.
 			if (!Settings.Default.SettingsUpgraded)
 			{
+				// Reset stores the defaults first; without it Mono saves a setting still at its
+				// default as an empty value.
+				Settings.Default.Reset();
 				Settings.Default.Upgrade();
 				Settings.Default.SettingsUpgraded = true;
 			}

@@ -37,6 +37,26 @@ namespace TCPPortListenerTool
 		private System.Windows.Forms.Label labelDestinationPort;
 		private System.Windows.Forms.PictureBox picQuabeRa;
 		
+		public MainForm()
+		{
+			InitializeComponent();
+			
+			connectionListener = new lorsarix.Remote.ConnectionListener();
+			connectionListener.OnConnectionAcceptedEvent += new EventHandler<lorsarix.Remote.ConnectionAcceptedEventArgs>(connectionListener_ConnectionAccepted);
+			connectionListener.OnConnectionDataReceivedEvent += new EventHandler<lorsarix.Remote.DataReceivedEventArgs>(connectionListener_DataReceived);
+			connectionListener.OnConnectionDataSentEvent += new EventHandler<lorsarix.Remote.DataSentEventArgs>(connectionListener_DataSent);
+			connectionListener.OnConnectionClosedEvent += new EventHandler<lorsarix.Remote.ConnectionEventArgs>(connectionListener_Disconnected);
+			connectionListener.OnConnectionErrorEvent += new EventHandler<lorsarix.Remote.ErrorEventArgs>(connectionListener_Error);
+			connectionListener.OnListenErrorEvent += new EventHandler<lorsarix.Remote.ErrorEventArgs>(connectionListener_ListenerError);
+			
+			connectionSocket = new lorsarix.Remote.ConnectionSocket();
+			connectionSocket.OnConnection += new EventHandler<lorsarix.Remote.ConnectionEventArgs>(connectionSocket_Connected);
+			connectionSocket.OnDataReceived += new EventHandler<lorsarix.Remote.DataReceivedEventArgs>(connectionSocket_DataReceived);
+			connectionSocket.OnDataSent += new EventHandler<lorsarix.Remote.DataSentEventArgs>(connectionSocket_DataSent);
+			connectionSocket.OnDisconnection += new EventHandler<lorsarix.Remote.ConnectionEventArgs>(connectionSocket_Disconnected);
+			connectionSocket.OnError += new EventHandler<lorsarix.Remote.ErrorEventArgs>(connectionSocket_Error);
+		}
+		
 		private void picQuabeRa_Click(object sender, EventArgs e)
 		{
 			using (AboutForm aboutForm = new AboutForm())
