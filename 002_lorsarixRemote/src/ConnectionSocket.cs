@@ -46,7 +46,6 @@ namespace lorsarix.Remote
         {
             clientSocket = acceptedSocket;
             sid = socketId;
-            lastIO = DateTime.Now;
 
             StateObject so = new StateObject(clientSocket);
             clientSocket.BeginReceive(so.Buffer, 0, so.BufferSize, SocketFlags.None, new AsyncCallback(ReceiveCallBack), so);
