@@ -32,11 +32,12 @@ namespace Tests
         }
 
         /// <summary>
-        /// A port that is free now, below 32768 as the window's spin boxes take.
+        /// A port that is free now, above 32767 to try the window's spin boxes and below Linux's
+        /// ephemeral ports.
         /// </summary>
         internal static int FreePort()
         {
-            for (int port = new Random().Next(20000, 32000); ; port++)
+            for (int port = new Random().Next(61000, 65000); ; port++)
             {
                 TcpListener probe = new TcpListener(IPAddress.Any, port);
                 try { probe.Start(); }
@@ -82,8 +83,10 @@ namespace Tests
         {
             BlockingCollection<string> events = new BlockingCollection<string>();
             ConnectionSocket client = Client(events);
-            Accept(client);
+            string id = Accept(client);
             Expect(events, "connected");
+            Assert.InRange(client.IdleTime, 0, 10000);
+            Assert.InRange(listener.Connections[id].IdleTime, 0, 10000);
 
             client.Send("hello listener");
             Expect(listenerEvents, "hello listener");
@@ -96,13 +99,23 @@ namespace Tests
         [Fact]
         public void ClientDisconnectClosesItsConnection()
         {
-            ConnectionSocket client = Client(new BlockingCollection<string>());
+            BlockingCollection<string> events = new BlockingCollection<string>();
+            ConnectionSocket client = Client(events);
             string id = Accept(client);
+            Expect(events, "connected");
             Assert.True(listener.Connections.HasKey(id));
 
             client.Disconnect();
             Expect(listenerEvents, "closed " + id);
             Assert.False(listener.Connections.HasKey(id));
+
+            ConnectionSocket disposed = Client(events);
+            id = Accept(disposed);
+            Expect(events, "connected");
+            disposed.Send("receiving");
+            Expect(listenerEvents, "receiving");
+            disposed.Dispose();
+            Expect(listenerEvents, "closed " + id);
         }
 
         [Fact]
@@ -129,6 +142,11 @@ namespace Tests
             listener.EndListen();
             Assert.False(listener.Listening);
             Assert.ThrowsAny<SocketException>(() => new TcpClient("localhost", listener.Port));
+
+            ConnectionListener disposed = new ConnectionListener(FreePort());
+            disposed.Listen();
+            disposed.Dispose();
+            Assert.False(disposed.Listening);
         }
 
         [Fact]

@@ -63,7 +63,12 @@ namespace lorsarix.Remote
             // The socket is closed only on the explicit Dispose path. The finalizer path only sets
             // the flag, because the socket may already have been finalized.
             if (!this.disposed && disposing && objSocket != null)
+            {
+                // Cleared first, as in EndListen, so the accept that the close completes ends the
+                // loop instead of calling EndAccept on the closed socket.
+                blnListening = false;
                 objSocket.Close();
+            }
             this.disposed = true;
         }
         ~ConnectionListener()
@@ -200,10 +205,14 @@ namespace lorsarix.Remote
             {
                 if (OnListenErrorEvent != null)
                     OnListenErrorEvent(this, new ErrorEventArgs(String.Empty, objException));
-                // An accept failure ends the loop, because no new BeginAccept is posted on this
-                // path.
+                // A failed accept, such as a client that reset before it was accepted, is reported
+                // and the loop goes on while the listener is listening.
+                if (blnListening)
+                    ((Socket)result.AsyncState).BeginAccept(new AsyncCallback(objSocket_EndAcceptConnection), result.AsyncState);
                 return;
             }
+            // EndListen or Dispose closed the socket after the check above.
+            catch (ObjectDisposedException) { return; }
                 
             // Each connection gets a fresh GUID string. It is both its key in Connections and the
             // SocketId seen in events.
@@ -221,7 +230,9 @@ namespace lorsarix.Remote
                 OnConnectionAcceptedEvent(this, new ConnectionAcceptedEventArgs(objConnection));
             // Re-armed only after the accepted handlers return. A handler that throws prevents any
             // further accepts.
-            objListener.BeginAccept(new AsyncCallback(objSocket_EndAcceptConnection), objListener);
+            try { objListener.BeginAccept(new AsyncCallback(objSocket_EndAcceptConnection), objListener); }
+            // EndListen or Dispose closed the socket while the handlers ran.
+            catch (ObjectDisposedException) { }
 
         }
 

@@ -46,6 +46,7 @@ namespace lorsarix.Remote
         {
             clientSocket = acceptedSocket;
             sid = socketId;
+            lastIO = DateTime.Now;
 
             StateObject so = new StateObject(clientSocket);
             clientSocket.BeginReceive(so.Buffer, 0, so.BufferSize, SocketFlags.None, new AsyncCallback(ReceiveCallBack), so);
@@ -265,6 +266,8 @@ namespace lorsarix.Remote
                 if (OnError != null) OnError(this, new ErrorEventArgs(sid, se));
                 return;
             }
+            // Dispose closed the socket, so there is nothing left to receive.
+            catch (ObjectDisposedException) { return; }
 
             // EndReceive returns 0 when the remote side has closed the connection, which is
             // handled as a disconnect below.
@@ -283,7 +286,12 @@ namespace lorsarix.Remote
 
                 // The next receive starts only after the handler returns, so chunks reach
                 // subscribers one at a time and in order.
-                workSocket.BeginReceive(so.Buffer, 0, so.BufferSize, SocketFlags.None, new AsyncCallback(ReceiveCallBack), so);
+                try { workSocket.BeginReceive(so.Buffer, 0, so.BufferSize, SocketFlags.None, new AsyncCallback(ReceiveCallBack), so); }
+                catch (SocketException se)
+                {
+                    if (OnError != null) OnError(this, new ErrorEventArgs(sid, se));
+                }
+                catch (ObjectDisposedException) { }
             }
 
             else
@@ -305,12 +313,14 @@ namespace lorsarix.Remote
                 if (OnError != null) OnError(this, new ErrorEventArgs(sid, se));
                 return;
             }
+            catch (ObjectDisposedException) { return; }
 
             // Only bytes the socket reports as sent are counted and announced.
             if (bytesSentTotal > 0)
             {
                 lastIO = DateTime.Now;
-                totalSent += bytesSentTotal;
+                // Sends can complete at the same time on several pool threads.
+                System.Threading.Interlocked.Add(ref totalSent, bytesSentTotal);
 
                 if (OnDataSent != null) OnDataSent(this, new DataSentEventArgs(this, bytesSentTotal));
             }
@@ -332,13 +342,24 @@ namespace lorsarix.Remote
                 this.InitReconnect();
                 return;
             }
+            catch (ObjectDisposedException) { return; }
 
+            // The idle clock starts at the connection, before any data is sent or received.
+            lastIO = DateTime.Now;
             if (OnConnection != null) OnConnection(this, new ConnectionEventArgs(sid));
 
             this.Send(string.Empty);
 
-            StateObject so = new StateObject(clientSocket);
-            clientSocket.BeginReceive(so.Buffer, 0, so.BufferSize, SocketFlags.None, new AsyncCallback(ReceiveCallBack), so);
+            // The socket comes from the state, because a Disconnect that finishes during the
+            // handlers clears the field.
+            StateObject so = new StateObject((Socket)ar.AsyncState);
+            try { so.WorkSocket.BeginReceive(so.Buffer, 0, so.BufferSize, SocketFlags.None, new AsyncCallback(ReceiveCallBack), so); }
+            catch (SocketException se)
+            {
+                if (OnError != null) OnError(this, new ErrorEventArgs(sid, se));
+            }
+            // Dispose closed the socket while the connection handlers ran.
+            catch (ObjectDisposedException) { }
         }
         private void DisconnectCallBack(IAsyncResult ar)
         {
@@ -352,6 +373,7 @@ namespace lorsarix.Remote
                 if (OnError != null) OnError(this, new ErrorEventArgs(sid, se));
                 return;
             }
+            catch (ObjectDisposedException) { return; }
             // The socket was disconnected without reuse, so it is dropped here and Connect will
             // create a new one.
             this.clientSocket = null;
@@ -365,7 +387,8 @@ namespace lorsarix.Remote
         {
             if (!this.autoReconnect) return;
             
-            // A new timer is created each time a reconnect is scheduled.
+            // A new timer is created each time a reconnect is scheduled; the previous one is freed.
+            if (reconnectTimer != null) reconnectTimer.Dispose();
             reconnectTimer = new System.Timers.Timer(this.reconnectTime);
             reconnectTimer.Elapsed += new ElapsedEventHandler(ReconnectTimer_tick);
             reconnectTimer.Start();   

@@ -94,39 +94,44 @@ namespace lorsarix.Remote
         /// <returns>IPV4 array</returns>
         public static string[] DomainRangeToArray(string nameDomain, string machineFilter)
         {
-            DirectorySearcher DirectorySearcher = new DirectorySearcher(new DirectoryEntry("LDAP://" + nameDomain));
-            System.Collections.Generic.List<string> sList2 = new System.Collections.Generic.List<string>();
-            bool IsValid = false;
-
-            DirectorySearcher.Filter = "(objectClass=computer)";
-
-            foreach (SearchResult getMemberOf in DirectorySearcher.FindAll())
+            // The entry, the searcher and the results hold directory handles, so each is disposed.
+            using (DirectoryEntry domainEntry = new DirectoryEntry("LDAP://" + nameDomain))
+            using (DirectorySearcher DirectorySearcher = new DirectorySearcher(domainEntry))
             {
-                string member = (string)getMemberOf.Properties["name"][0];
-                // machineFilter must not be null. A non-empty filter keeps only names matching one
-                // comma-separated entry, ignoring case; an empty filter keeps every result.
-                if (Convert.ToBoolean(machineFilter.Length))
+                System.Collections.Generic.List<string> sList2 = new System.Collections.Generic.List<string>();
+                bool IsValid = false;
+
+                DirectorySearcher.Filter = "(objectClass=computer)";
+
+                using (SearchResultCollection searchResults = DirectorySearcher.FindAll())
+                foreach (SearchResult getMemberOf in searchResults)
                 {
-                    foreach (string machine in machineFilter.Split(','))
+                    string member = (string)getMemberOf.Properties["name"][0];
+                    // machineFilter must not be null. A non-empty filter keeps only names matching one
+                    // comma-separated entry, ignoring case; an empty filter keeps every result.
+                    if (Convert.ToBoolean(machineFilter.Length))
                     {
-                        if (member.ToUpperInvariant() == machine.ToUpperInvariant())
+                        foreach (string machine in machineFilter.Split(','))
                         {
-                            IsValid = true;
-                            break;
+                            if (member.ToUpperInvariant() == machine.ToUpperInvariant())
+                            {
+                                IsValid = true;
+                                break;
+                            }
                         }
                     }
-                }
-                else
-                    IsValid = true;
+                    else
+                        IsValid = true;
 
-                if (IsValid)
-                {
-                    sList2.Add(member);
-                    // Reset so that one match does not carry over to the next search result.
-                    IsValid = false;
+                    if (IsValid)
+                    {
+                        sList2.Add(member);
+                        // Reset so that one match does not carry over to the next search result.
+                        IsValid = false;
+                    }
                 }
+                return sList2.ToArray();
             }
-            return sList2.ToArray();
         }
     }
 }

@@ -89,6 +89,7 @@ namespace lorsarix.Remote
             catch (PingException) { }
             catch (SocketException) { }
             catch (System.NotSupportedException) { }
+            finally { objPing.Dispose(); }
             return -1;
         }
     }

@@ -66,7 +66,7 @@ namespace TCPPortListenerTool
 		}
 		private void btnServerStart_Click(object sender, System.EventArgs e)
 		{
-			// The spin box limits the port to 1..32767, so the cast to int never overflows; the
+			// The spin box limits the port to 1..65535, so the cast to int never overflows; the
 			// value is also bound to the saved ServerPort setting.
 			connectionListener.Port = (int)numServerPort.Value;
 			connectionListener.Listen();
@@ -391,7 +391,7 @@ namespace TCPPortListenerTool
 			this.numServerPort.DataBindings.Add(new System.Windows.Forms.Binding("Value", global::TCPPortListenerTool.Properties.Settings.Default, "ServerPort", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
 			this.numServerPort.Location = new System.Drawing.Point(66, 25);
 			this.numServerPort.Maximum = new decimal(new int[] {
-			32767,
+			65535,
 			0,
 			0,
 			0});
@@ -490,7 +490,7 @@ namespace TCPPortListenerTool
 			this.numDestinationPort.DataBindings.Add(new System.Windows.Forms.Binding("Value", global::TCPPortListenerTool.Properties.Settings.Default, "DestinationPort", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
 			this.numDestinationPort.Location = new System.Drawing.Point(66, 54);
 			this.numDestinationPort.Maximum = new decimal(new int[] {
-			32767,
+			65535,
 			0,
 			0,
 			0});
