@@ -28,13 +28,13 @@ namespace TCPPortListenerTool
 		private System.Windows.Forms.Button btnServerStart;
 		private System.Windows.Forms.GroupBox groupBox3;
 		private System.Windows.Forms.Button btnDestinationDisconnect;
-		private System.Windows.Forms.Label Label1;
+		private System.Windows.Forms.Label labelDestinationPort;
 		private System.Windows.Forms.Button btnDestinationConnect;
 		private System.Windows.Forms.NumericUpDown numDestinationPort;
 		private System.Windows.Forms.Button btnDestinationSend;
 		private System.Windows.Forms.TextBox txtDestinationAddress;
-		private System.Windows.Forms.Label LabelDestinationAddress;
-		private System.Windows.Forms.Label labelDestinationPort;
+		private System.Windows.Forms.Label labelDestinationAddress;
+		private System.Windows.Forms.Label labelFooter;
 		private System.Windows.Forms.PictureBox picQuabeRa;
 		
 		public MainForm()
@@ -252,9 +252,6 @@ namespace TCPPortListenerTool
 			btnServerStop.Enabled = canStop;
 			btnServerSend.Enabled = canStop;
 		}
-		#endregion
-		
-		#region Helper Methods
 		
 		/// <summary>
 		/// Same exclusive toggle as the listener buttons, applied to the destination connection.
@@ -300,13 +297,13 @@ namespace TCPPortListenerTool
 			this.btnServerStart = new System.Windows.Forms.Button();
 			this.groupBox3 = new System.Windows.Forms.GroupBox();
 			this.txtDestinationAddress = new System.Windows.Forms.TextBox();
-			this.LabelDestinationAddress = new System.Windows.Forms.Label();
+			this.labelDestinationAddress = new System.Windows.Forms.Label();
 			this.btnDestinationSend = new System.Windows.Forms.Button();
-			this.Label1 = new System.Windows.Forms.Label();
+			this.labelDestinationPort = new System.Windows.Forms.Label();
 			this.btnDestinationDisconnect = new System.Windows.Forms.Button();
 			this.numDestinationPort = new System.Windows.Forms.NumericUpDown();
 			this.btnDestinationConnect = new System.Windows.Forms.Button();
-			this.labelDestinationPort = new System.Windows.Forms.Label();
+			this.labelFooter = new System.Windows.Forms.Label();
 			this.picQuabeRa = new System.Windows.Forms.PictureBox();
 			this.groupBox1.SuspendLayout();
 			this.groupBox2.SuspendLayout();
@@ -419,10 +416,10 @@ namespace TCPPortListenerTool
 			// 
 			this.groupBox3.Controls.Add(
 				this.txtDestinationAddress);
-			this.groupBox3.Controls.Add(this.LabelDestinationAddress);
+			this.groupBox3.Controls.Add(this.labelDestinationAddress);
 			this.groupBox3.Controls.Add(
 				this.btnDestinationSend);
-			this.groupBox3.Controls.Add(this.Label1);
+			this.groupBox3.Controls.Add(this.labelDestinationPort);
 			this.groupBox3.Controls.Add(
 				this.btnDestinationDisconnect);
 			this.groupBox3.Controls.Add(
@@ -445,14 +442,14 @@ namespace TCPPortListenerTool
 			this.txtDestinationAddress.TabIndex = 6;
 			this.txtDestinationAddress.Text = global::TCPPortListenerTool.Properties.Settings.Default.DestinationAddress;
 			// 
-			// LabelDestinationAddress
+			// labelDestinationAddress
 			// 
-			this.LabelDestinationAddress.AutoSize = true;
-			this.LabelDestinationAddress.Location = new System.Drawing.Point(13, 30);
-			this.LabelDestinationAddress.Name = "LabelDestinationAddress";
-			this.LabelDestinationAddress.Size = new System.Drawing.Size(48, 13);
-			this.LabelDestinationAddress.TabIndex = 5;
-			this.LabelDestinationAddress.Text = "Address:";
+			this.labelDestinationAddress.AutoSize = true;
+			this.labelDestinationAddress.Location = new System.Drawing.Point(13, 30);
+			this.labelDestinationAddress.Name = "labelDestinationAddress";
+			this.labelDestinationAddress.Size = new System.Drawing.Size(48, 13);
+			this.labelDestinationAddress.TabIndex = 5;
+			this.labelDestinationAddress.Text = "Address:";
 			// 
 			// btnDestinationSend
 			// 
@@ -465,14 +462,14 @@ namespace TCPPortListenerTool
 			this.btnDestinationSend.UseVisualStyleBackColor = true;
 			this.btnDestinationSend.Click += new System.EventHandler(this.btnDestinationSend_Click);
 			// 
-			// Label1
+			// labelDestinationPort
 			// 
-			this.Label1.AutoSize = true;
-			this.Label1.Location = new System.Drawing.Point(13, 59);
-			this.Label1.Name = "Label1";
-			this.Label1.Size = new System.Drawing.Size(29, 13);
-			this.Label1.TabIndex = 3;
-			this.Label1.Text = "Port:";
+			this.labelDestinationPort.AutoSize = true;
+			this.labelDestinationPort.Location = new System.Drawing.Point(13, 59);
+			this.labelDestinationPort.Name = "labelDestinationPort";
+			this.labelDestinationPort.Size = new System.Drawing.Size(29, 13);
+			this.labelDestinationPort.TabIndex = 3;
+			this.labelDestinationPort.Text = "Port:";
 			// 
 			// btnDestinationDisconnect
 			// 
@@ -514,14 +511,14 @@ namespace TCPPortListenerTool
 			this.btnDestinationConnect.UseVisualStyleBackColor = true;
 			this.btnDestinationConnect.Click += new System.EventHandler(this.btnDestinationConnect_Click);
 			// 
-			// labelDestinationPort
+			// labelFooter
 			// 
-			this.labelDestinationPort.Location = new System.Drawing.Point(502, 415);
-			this.labelDestinationPort.Name = "labelDestinationPort";
-			this.labelDestinationPort.Size = new System.Drawing.Size(214, 14);
-			this.labelDestinationPort.TabIndex = 7;
-			this.labelDestinationPort.Text = "";
-			this.labelDestinationPort.TextAlign = System.Drawing.ContentAlignment.TopRight;
+			this.labelFooter.Location = new System.Drawing.Point(502, 415);
+			this.labelFooter.Name = "labelFooter";
+			this.labelFooter.Size = new System.Drawing.Size(214, 14);
+			this.labelFooter.TabIndex = 7;
+			this.labelFooter.Text = "";
+			this.labelFooter.TextAlign = System.Drawing.ContentAlignment.TopRight;
 			// 
 			// picQuabeRa
 			// 
@@ -542,7 +539,7 @@ namespace TCPPortListenerTool
 			this.Controls.Add(
 				this.picQuabeRa);
 			this.Controls.Add(
-				this.labelDestinationPort);
+				this.labelFooter);
 			this.Controls.Add(
 				this.groupBox3);
 			this.Controls.Add(
