@@ -303,10 +303,10 @@ namespace lorsarix.Remote
         }
         private void SendCallBack(IAsyncResult ar)
         {
-            int bytesSentTotal;
+            int bytesSent;
             try
             {
-                bytesSentTotal = ((StateObject)ar.AsyncState).WorkSocket.EndSend(ar);
+                bytesSent = ((StateObject)ar.AsyncState).WorkSocket.EndSend(ar);
             }
             catch (SocketException se)
             {
@@ -316,13 +316,13 @@ namespace lorsarix.Remote
             catch (ObjectDisposedException) { return; }
 
             // Only bytes the socket reports as sent are counted and announced.
-            if (bytesSentTotal > 0)
+            if (bytesSent > 0)
             {
                 lastIO = DateTime.Now;
                 // Sends can complete at the same time on several pool threads.
-                System.Threading.Interlocked.Add(ref totalSent, bytesSentTotal);
+                System.Threading.Interlocked.Add(ref totalSent, bytesSent);
 
-                if (OnDataSent != null) OnDataSent(this, new DataSentEventArgs(this, bytesSentTotal));
+                if (OnDataSent != null) OnDataSent(this, new DataSentEventArgs(this, bytesSent));
             }
         }
         private void ConnectCallBack(IAsyncResult ar)

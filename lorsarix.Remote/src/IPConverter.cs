@@ -96,41 +96,41 @@ namespace lorsarix.Remote
         {
             // The entry, the searcher and the results hold directory handles, so each is disposed.
             using (DirectoryEntry domainEntry = new DirectoryEntry("LDAP://" + nameDomain))
-            using (DirectorySearcher DirectorySearcher = new DirectorySearcher(domainEntry))
+            using (DirectorySearcher searcher = new DirectorySearcher(domainEntry))
             {
-                System.Collections.Generic.List<string> sList2 = new System.Collections.Generic.List<string>();
-                bool IsValid = false;
+                List<string> computerNames = new List<string>();
+                bool isValid = false;
 
-                DirectorySearcher.Filter = "(objectClass=computer)";
+                searcher.Filter = "(objectClass=computer)";
 
-                using (SearchResultCollection searchResults = DirectorySearcher.FindAll())
-                foreach (SearchResult getMemberOf in searchResults)
+                using (SearchResultCollection searchResults = searcher.FindAll())
+                foreach (SearchResult searchResult in searchResults)
                 {
-                    string member = (string)getMemberOf.Properties["name"][0];
+                    string computerName = (string)searchResult.Properties["name"][0];
                     // machineFilter must not be null. A non-empty filter keeps only names matching one
                     // comma-separated entry, ignoring case; an empty filter keeps every result.
-                    if (Convert.ToBoolean(machineFilter.Length))
+                    if (machineFilter.Length > 0)
                     {
                         foreach (string machine in machineFilter.Split(','))
                         {
-                            if (member.ToUpperInvariant() == machine.ToUpperInvariant())
+                            if (computerName.ToUpperInvariant() == machine.ToUpperInvariant())
                             {
-                                IsValid = true;
+                                isValid = true;
                                 break;
                             }
                         }
                     }
                     else
-                        IsValid = true;
+                        isValid = true;
 
-                    if (IsValid)
+                    if (isValid)
                     {
-                        sList2.Add(member);
+                        computerNames.Add(computerName);
                         // Reset so that one match does not carry over to the next search result.
-                        IsValid = false;
+                        isValid = false;
                     }
                 }
-                return sList2.ToArray();
+                return computerNames.ToArray();
             }
         }
     }

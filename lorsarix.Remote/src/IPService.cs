@@ -30,8 +30,7 @@ namespace lorsarix.Remote
 
                 for (int i = 0; i < addressBytes.Length; i++)
                 {
-                    byte b = addressBytes[i];
-                    sb.AppendFormat("{0}.", b);
+                    sb.AppendFormat("{0}.", addressBytes[i]);
                 }
 
                 if (sb.Length > 1)
@@ -66,9 +65,9 @@ namespace lorsarix.Remote
         {
             try
             {
-                IPAddress[] localMachineHostEntry = Dns.GetHostEntry(Environment.MachineName).AddressList;
+                IPAddress[] localAddresses = Dns.GetHostEntry(Environment.MachineName).AddressList;
 
-                foreach (IPAddress address in localMachineHostEntry)
+                foreach (IPAddress address in localAddresses)
                 {
                     // addressToCheck is resolved again for every local address.
                     foreach (IPAddress checkAddress in Dns.GetHostAddresses(addressToCheck))
