@@ -208,7 +208,9 @@ namespace lorsarix.Remote
                 // A failed accept, such as a client that reset before it was accepted, is reported
                 // and the loop goes on while the listener is listening.
                 if (blnListening)
-                    ((Socket)result.AsyncState).BeginAccept(new AsyncCallback(objSocket_EndAcceptConnection), result.AsyncState);
+                    try { ((Socket)result.AsyncState).BeginAccept(new AsyncCallback(objSocket_EndAcceptConnection), result.AsyncState); }
+                    // EndListen or Dispose closed the socket after the check.
+                    catch (ObjectDisposedException) { }
                 return;
             }
             // EndListen or Dispose closed the socket after the check above.
